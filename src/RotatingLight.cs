@@ -1,0 +1,7 @@
+using UnityEngine;
+
+/// <summary>
+/// Has no members, so adding it changes nothing.
+/// </summary>
+public class RotatingLight : MonoBehaviour {
+}
