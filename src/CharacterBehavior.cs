@@ -45,9 +45,7 @@ public class CharacterBehavior : MonoBehaviour {
 
 	public void GotoRoom (Room aRoom) {
 		mCharacterMovement.PathPositions.Clear();
-		// Picks a uniformly random node of the room; Random.value is at most 1, so an index equal
-		// to Length is possible when it returns exactly 1.
-		NavigationNode targetNode = aRoom.navigationNodes[(int)(Random.value*aRoom.navigationNodes.Length)];
+		NavigationNode targetNode = aRoom.navigationNodes[Random.Range(0, aRoom.navigationNodes.Length)];
 		// The path begins with the current node, so the character first walks back to it before
 		// heading on.
 		foreach(NavigationNode node in mCharacterMovement.CurrentNavigationNode.findPath(targetNode)) {
@@ -70,6 +68,6 @@ public class CharacterBehavior : MonoBehaviour {
 	}
 
 	public void DoSpecialAbility () {
-
+		SpecialAbility.FireSpecialAbility();
 	}
 }

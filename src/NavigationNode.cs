@@ -28,9 +28,9 @@ public class NavigationNode : MonoBehaviour {
 		while (open.Count > 0) {
 			NavigationNode current = null;
 			foreach (NavigationNode node in open) {
-				// Chooses the open node with the lowest cost so far; fScore is stored but not
-				// consulted.
-				if (current == null || gScore[node] < gScore[current]) {
+				// Chooses the open node with the lowest estimate: the cost so far plus the distance to
+				// the target.
+				if (current == null || fScore[node] < fScore[current]) {
 					current = node;
 				}
 			}
