@@ -20,10 +20,7 @@ public static class Program {
 			frames, Show(Scene.Alice.transform.position), Show(reached.transform.position), Scene.RoomB.navigationNodes.Contains(reached));
 
 		Vector3 from = Scene.Pixels(new Vector3(1, 2)), to = Scene.Pixels(new Vector3(19, 6));
-		Scene.Press(0, from);
-		Input.mousePosition = to;
-		float heldUntil = Time.time + 0.2f;
-		Scene.FramesWhile(() => Time.time < heldUntil);
+		Scene.Drag(from, to);
 		foreach(Rect box in GUI.Boxes) {
 			Console.WriteLine("Drag from {0} to {1} held 0.2 s: OnGUI drew a box at ({2}, {3}), {4} by {5}", Show(from), Show(to), box.x, box.y, box.width, box.height);
 		}

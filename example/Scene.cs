@@ -110,6 +110,14 @@ public static class Scene {
 		Release(button, pixels);
 	}
 
+	// Presses the left button at one point and holds it at another for 0.2 s, past GameManager's 0.1 s for a click.
+	public static void Drag (Vector3 fromPixels, Vector3 toPixels) {
+		Press(0, fromPixels);
+		Input.mousePosition = toPixels;
+		float heldUntil = Time.time + 0.2f;
+		FramesWhile(() => Time.time < heldUntil);
+	}
+
 	// Runs frames while the condition holds, at most a minute's worth; returns how many ran.
 	public static int FramesWhile (Func<bool> condition) {
 		int frames = 0;
