@@ -32,7 +32,7 @@ public static class Program {
 			Engine.Frame();
 			Animator animator = Scene.Bob.CharacterSpriteAnimator;
 			Console.WriteLine("GetHit({0}) on Bob: Health {1}, health bar ends at x = {2:0.000}, Hit {3}, Death {4}", damage, Scene.Bob.Health,
-				((LineRenderer)Scene.Bob.transform.Find("GUI/Health Bar").gameObject.renderer).GetPosition(1).x, animator.GetBool("Hit"), animator.GetBool("Death"));
+				Scene.HealthBar(Scene.Bob).GetPosition(1).x, animator.GetBool("Hit"), animator.GetBool("Death"));
 		}
 
 		Scene.Alice.DoSpecialAbility();
@@ -42,7 +42,7 @@ public static class Program {
 	static string Selection () {
 		return "selected " + string.Join(", ", Scene.Manager.SelectedCharacters.Select(character => character.Name))
 			+ string.Concat(new[] { Scene.Alice, Scene.Bob }.Select(character =>
-				string.Format("; {0}'s marker shown: {1}", character.Name, character.transform.Find("GUI/Selection").gameObject.renderer.enabled)));
+				string.Format("; {0}'s marker shown: {1}", character.Name, Scene.MarkerShown(character))));
 	}
 
 	static string Show (Vector3 v) {

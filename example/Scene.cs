@@ -88,6 +88,14 @@ public static class Scene {
 		return child;
 	}
 
+	public static bool MarkerShown (CharacterBehavior character) {
+		return character.transform.Find("GUI/Selection").gameObject.renderer.enabled;
+	}
+
+	public static LineRenderer HealthBar (CharacterBehavior character) {
+		return (LineRenderer)character.transform.Find("GUI/Health Bar").gameObject.renderer;
+	}
+
 	public static Vector3 Pixels (Vector3 world) {
 		return new Vector3(world.x*PixelsPerUnit, world.y*PixelsPerUnit);
 	}
@@ -114,8 +122,12 @@ public static class Scene {
 	public static void Drag (Vector3 fromPixels, Vector3 toPixels) {
 		Press(0, fromPixels);
 		Input.mousePosition = toPixels;
-		float heldUntil = Time.time + 0.2f;
-		FramesWhile(() => Time.time < heldUntil);
+		FramesFor(0.2f);
+	}
+
+	public static void FramesFor (float seconds) {
+		float until = Time.time + seconds;
+		FramesWhile(() => Time.time < until);
 	}
 
 	// Runs frames while the condition holds, at most a minute's worth; returns how many ran.

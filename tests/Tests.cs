@@ -12,10 +12,6 @@ public class Tests {
 		Engine.Frame();
 	}
 
-	static bool MarkerShown (CharacterBehavior character) {
-		return character.transform.Find("GUI/Selection").gameObject.renderer.enabled;
-	}
-
 	[Fact]
 	public void LevelOldTilesItsAreaWithWalledLitRooms () {
 		float area = 0;
@@ -33,12 +29,12 @@ public class Tests {
 	public void ClickSelectsOneCharacterAndClickOnFloorClears () {
 		Scene.Click(0, Scene.Pixels(Scene.Alice.transform.position));
 		Assert.Equal(new[] { Scene.Alice }, Scene.Manager.SelectedCharacters);
-		Assert.True(Scene.Alice.IsSelected && MarkerShown(Scene.Alice));
-		Assert.False(Scene.Bob.IsSelected || MarkerShown(Scene.Bob));
+		Assert.True(Scene.Alice.IsSelected && Scene.MarkerShown(Scene.Alice));
+		Assert.False(Scene.Bob.IsSelected || Scene.MarkerShown(Scene.Bob));
 
 		Scene.Click(0, Scene.Pixels(new Vector3(4, 6)));
 		Assert.Empty(Scene.Manager.SelectedCharacters);
-		Assert.False(Scene.Alice.IsSelected || MarkerShown(Scene.Alice));
+		Assert.False(Scene.Alice.IsSelected || Scene.MarkerShown(Scene.Alice));
 	}
 
 	[Fact]
@@ -85,8 +81,7 @@ public class Tests {
 	[Fact]
 	public void WalkingRightAnimatesAndTurnsTheSpriteToMinus90AboutZ () {
 		Scene.Alice.GotoRoom(Scene.RoomB);
-		float walkUntil = Time.time + 1.2f;
-		Scene.FramesWhile(() => Time.time < walkUntil);
+		Scene.FramesFor(1.2f);
 		Assert.True(Scene.Alice.CharacterSpriteAnimator.GetBool("IsWalking"));
 		Quaternion rotation = Scene.Alice.GetComponent<CharacterMovement>().CharacterSprite.rotation;
 		Quaternion heading = Quaternion.AngleAxis(-90, Vector3.forward);
@@ -96,7 +91,7 @@ public class Tests {
 
 	[Fact]
 	public void HealthIsClampedTo100AndTheBarFollowsIt () {
-		LineRenderer bar = (LineRenderer)Scene.Alice.transform.Find("GUI/Health Bar").gameObject.renderer;
+		LineRenderer bar = Scene.HealthBar(Scene.Alice);
 		Scene.Alice.Health = 150;
 		Engine.Frame();
 		Assert.Equal(100, Scene.Alice.Health);

@@ -1,5 +1,4 @@
 // A plain stand-in for the Unity engine: the 2D bodies, colliders and queries that src/ calls, written from those callers.
-using System.Collections.Generic;
 using System.Linq;
 
 namespace UnityEngine {
@@ -53,20 +52,16 @@ namespace UnityEngine {
 		public static Collider2D[] OverlapAreaAll (Vector2 pointA, Vector2 pointB) {
 			Vector2 min = new Vector2(Mathf.Min(pointA.x, pointB.x), Mathf.Min(pointA.y, pointB.y));
 			Vector2 max = new Vector2(Mathf.Max(pointA.x, pointB.x), Mathf.Max(pointA.y, pointB.y));
-			return Colliders().Where(collider => collider.OverlapsArea(min, max)).ToArray();
+			return Engine.Components<Collider2D>().Where(collider => collider.OverlapsArea(min, max)).ToArray();
 		}
 
 		public static Collider2D[] OverlapCircleAll (Vector2 point, float radius) {
-			return Colliders().Where(collider => collider.DistanceTo(point) <= radius).ToArray();
+			return Engine.Components<Collider2D>().Where(collider => collider.DistanceTo(point) <= radius).ToArray();
 		}
 
 		// Cast with the zero direction that GameManager passes: the hit is the first collider under the point.
 		public static RaycastHit2D Raycast (Vector2 origin, Vector2 direction) {
-			return new RaycastHit2D { collider = Colliders().FirstOrDefault(collider => collider.DistanceTo(origin) == 0) };
-		}
-
-		static List<Collider2D> Colliders () {
-			return Engine.Components<Collider2D>();
+			return new RaycastHit2D { collider = Engine.Components<Collider2D>().FirstOrDefault(collider => collider.DistanceTo(origin) == 0) };
 		}
 	}
 }
