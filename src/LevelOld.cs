@@ -83,9 +83,9 @@ public class LevelOld : MonoBehaviour {
 				// Direction is random unless one side is longer, in which case the cut runs across
 				// the longer side so leaves do not get too thin.
 				bool splitH = Random.value > 0.5;
-				if(this.width > this.height && (float)this.height/(float)this.width >= 0.05) {
+				if(this.width > this.height && (float)this.height/this.width >= 0.05) {
 					splitH = false;
-				}else if(this.height > this.width && (float)this.width/(float)this.height >= 0.05) {
+				}else if(this.height > this.width && (float)this.width/this.height >= 0.05) {
 					splitH = true;
 				}
 
