@@ -90,10 +90,10 @@ public class GameManager : MonoBehaviour {
 	}
 	
 	void OnMouseClickDetected () {
-		Vector3 worldPosi = Camera.main.ScreenToWorldPoint(Input.mousePosition);
+		Vector3 worldPosition = Camera.main.ScreenToWorldPoint(Input.mousePosition);
 		// Selects at most the first Player collider within 0.1 units, after clearing the previous
 		// selection.
-		Collider2D[] colliders = Physics2D.OverlapCircleAll(worldPosi, 0.1f);
+		Collider2D[] colliders = Physics2D.OverlapCircleAll(worldPosition, 0.1f);
 		ClearSelection();
 		foreach(Collider2D collider in colliders) {
 			if(collider.gameObject.tag == "Player") {
