@@ -178,7 +178,7 @@ public class LevelOld : MonoBehaviour {
 			item = GameObject.CreatePrimitive (PrimitiveType.Quad);
 			item.name = "Wall Top West";
 			item.transform.SetParent (gameObject.transform);
-			item.transform.position = new Vector3 (origin.x + 0.05f, origin.y + size.y / 2, -0.3f);
+			item.transform.position = new Vector3 (origin.x + 0.05f, origin.y + size.y / 2, -WALL_HEIGHT);
 			item.transform.localScale = new Vector3 (0.1f, _size.y - WALL_WIDTH, 1);
 
 			//Create East Wall
@@ -193,7 +193,7 @@ public class LevelOld : MonoBehaviour {
 			item = GameObject.CreatePrimitive (PrimitiveType.Quad);
 			item.name = "Wall Top East";
 			item.transform.SetParent (gameObject.transform);
-			item.transform.position = new Vector3 (origin.x + size.x - 0.05f, origin.y + size.y / 2, -0.3f);
+			item.transform.position = new Vector3 (origin.x + size.x - 0.05f, origin.y + size.y / 2, -WALL_HEIGHT);
 			item.transform.localScale = new Vector3 (0.1f, _size.y - WALL_WIDTH, 1);
 
 			//Create South Wall
@@ -208,7 +208,7 @@ public class LevelOld : MonoBehaviour {
 			item = GameObject.CreatePrimitive (PrimitiveType.Quad);
 			item.name = "Wall Top South";
 			item.transform.SetParent (gameObject.transform);
-			item.transform.position = new Vector3 (origin.x + size.x / 2, origin.y + size.y - 0.05f, -0.3f);
+			item.transform.position = new Vector3 (origin.x + size.x / 2, origin.y + size.y - 0.05f, -WALL_HEIGHT);
 			item.transform.localScale = new Vector3 (_size.x - WALL_WIDTH, 0.1f, 1);
 
 			//Create North Wall
@@ -223,7 +223,7 @@ public class LevelOld : MonoBehaviour {
 			item = GameObject.CreatePrimitive (PrimitiveType.Quad);
 			item.name = "Wall Top North";
 			item.transform.SetParent (gameObject.transform);
-			item.transform.position = new Vector3 (origin.x + size.x / 2, origin.y + 0.05f, -0.3f);
+			item.transform.position = new Vector3 (origin.x + size.x / 2, origin.y + 0.05f, -WALL_HEIGHT);
 			item.transform.localScale = new Vector3 (_size.x - WALL_WIDTH, 0.1f, 1);
 
 
